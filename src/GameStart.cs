@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class GameStart : GameState
+{
+	public GameStart()
+	{
+
+	}
+	
+	public override void OnEnter ()
+	{
+		base.OnEnter();
+		Debug.Log("GameStart");
+		game.ResetOnStart();
+		game.ResetPlayersOnGameStart();
+        
+		bool waring = GameController.Get().m_CampFire;
+		UI.SetElementVisible(GameObject.Find("BackgroundFireOpen").transform, waring);
+		UI.SetElementVisible(GameObject.Find("BackgroundFireClose").transform, !waring);
+
+		
+		SoundManager.Get().PlayJingle(eMusic.MainThemeG);
+		ShowStory("intro", string.Empty);
+	}
+
+	public override void OnStoryClosed ()
+	{
+		game.m_storyObject.SetActive(true);
+		game.RequestState("GameHelp");	
+	}
+	
+
+}
