@@ -130,7 +130,7 @@ public class GameController : MonoBehaviour
 
         m_CampLoot[(int)eItem.Medicine] = 1; //some medicine
 
-        m_CampLoot[(int)eItem.Bullet] = 3;   //some bullets
+        m_CampLoot[(int)eItem.RifleBullets] = 3;   //some bullets
     }
 
     private void Start()

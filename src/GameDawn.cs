@@ -35,7 +35,7 @@ public class GameDawn : GameState
 
 				// A quiet night uses its own text. Otherwise the wolfpack flag chooses between the
 				// wolves picture and the bear picture.
-				if (GameController.Get ().m_NightEvent == eNightEvents.None) {
+				if (GameController.Get ().m_NightEvent == eNightEvent.Nothing) {
 						ShowStory ("morning", "The nigth was quiet.");
 				} else if (GameController.Get ().m_WolfpackAttack) {
 						ShowStory ("event_wolves", report);
@@ -90,6 +90,6 @@ public class GameDawn : GameState
 				// jingles.
 				int music = rnd.Next (0, 3);
 				
-				SoundManager.Get().PlayJingle((eMusic)(eMusic.SunsetJingle_1 + music));
+				SoundManager.Get().PlayJingle((eMusic)(eMusic.SunsetJingle1 + music));
 		}
 }
