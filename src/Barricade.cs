@@ -28,7 +28,7 @@ public class Barricade : iLocation
     {
     }
 
-    protected override void ResetLocation()
+    public override void ResetLocation()
     {
         m_BaricadeUp = false;
     }
@@ -38,14 +38,14 @@ public class Barricade : iLocation
         return m_BaricadeUp;
     }
     /// <summary>
-    /// Cost starts at 6 regardless of m_WoodCost. Each worker after the first lowers it by 1,
+    /// Cost starts at m_WoodCost (6 by default). Each worker after the first lowers it by 1,
     /// engineers by 2 and hatchets by 1. Snow adds 2, fog adds 1, and the result is never below
     /// m_MinWoodCost. For example, two engineers with one hatchet in snow cost 6-1-4-1+2 = 2 wood.
     /// </summary>
     protected override void InternalUpdate(eTimeOfDay time)
     {
         GameController gc = GameController.Get();
-        int cost = 6;
+        int cost = m_WoodCost;
         int playerCount = 0;
         for (int i = 0, n = gc.m_PlayersList.Count; i < n; i++)
         {

@@ -66,9 +66,8 @@ public class Camp : iLocation
                 //when campfire is up, frostbites are healed
                 if (GC.m_CampFire)
                 {
-                    // The heal is passed GameController's frostbite chance as its second argument,
-                    // not a separate camp value.
-                    PL.RemoveAffliction(eAfflictions.Frostbites, GC.m_FrostbiteChance);
+                    // The camp fire heals by GameController's camp fire healing.
+                    PL.RemoveAffliction(eAfflictions.Frostbites, GC.m_CampFireHealing);
 
                     PL.m_ActivityReport += "-> Frostbites healed";
                 }
@@ -607,7 +606,7 @@ public class Camp : iLocation
     }
 
     /// <summary>
-    /// The bear attacks every non-hiding player once per round. Unlike the wolves, it does not skip
+    /// The bear attacks every living, non-hiding player once per round. Like the wolves, it skips
     /// players who are already dead.
     /// </summary>
     private int BearTurn_Bear()
@@ -619,6 +618,9 @@ public class Camp : iLocation
         for (int i = 0; i < GC.m_PlayersList.Count; i++)
         {
             Player PL = GC.m_PlayersList[i];
+
+            if (PL.IsDead())
+                continue;
 
             if (PL.GetNightAction() == ePlayerNightActions.Hide)
                 continue;
@@ -692,9 +694,9 @@ public class Camp : iLocation
                 break;
             }
 
-            // Assigned, not added: the count is only this round's bear kills, so earlier deaths do
-            // not count toward ending the fight.
-            deadPlayers = BearTurn_Bear();
+            // Added to the dead counted before the fight, as in WolfpackAttack, so earlier deaths
+            // count toward ending the fight.
+            deadPlayers += BearTurn_Bear();
 
             //no more players to get affected
             if (deadPlayers >= GC.m_PlayersList.Count)

@@ -154,9 +154,9 @@ public class ForestWood : iLocation
                 //use rifle to defend against wolves
                 bool hasUsedItem = PL.FireRifle();
 
-                // Bitten only when a rifle shot was used and the roll was also below the reduced
+                // Bitten without a rifle shot, or with one when the roll is also below the reduced
                 // chance. Example: 20 - 10 bites on rolls 0..9.
-                if (hasUsedItem && chance < (m_BiteChance - m_RifleDecreaseBiteChange))
+                if (!hasUsedItem || chance < (m_BiteChance - m_RifleDecreaseBiteChange))
                 {
                     PL.AddAffliction(eAfflictions.Bitten);
 

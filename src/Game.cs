@@ -107,10 +107,8 @@ public class Game : MonoBehaviour
 			m_playersInfo[i].m_item = -1;
 			m_playersInfo[i].m_location = 2;
 
-			// Picks an index in 0..Count-1. Because RoundToInt rounds, the two end indices are
-			// half as likely as the inner ones. With 4 left, 0 and 3 each have a 1/6 chance and 1
-			// and 2 each have 1/3.
-			int	r = Mathf.RoundToInt(Random.value * (initiatives.Count - 1));
+			// Picks an index in 0..Count-1, each equally likely.
+			int	r = Random.Range(0, initiatives.Count);
 			m_initiative.Add(initiatives[r]);
 			Debug.Log("$" + i + " r=" + r + " ir=" + m_initiative[i]);			
 			initiatives.RemoveAt(r);
@@ -119,6 +117,7 @@ public class Game : MonoBehaviour
 		}
 		
 		GameController.Get().InitLoot();
+		GameController.Get().ResetLocations();
 		Debug.Log(string.Empty);
 	}
 
@@ -160,15 +159,15 @@ public class Game : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Item -1 means no item, and it clears everything the player holds, not just the shared item.
+	/// The player holds only the item given: what was held before is cleared. Item -1 means no
+	/// item.
 	/// </summary>
 	public void	 SetPlayerItem(int player, int item)
 	{
 		m_playersInfo[player].m_item = item;
+		GameController.Get().m_PlayersList[player].RemoveAllItems();
 		if(item != -1)
             GameController.Get().m_PlayersList[player].AddItem((eItem)item, 1);
-		else
-			GameController.Get().m_PlayersList[player].RemoveAllItems();
 	}
 	
 	/// <summary>

@@ -293,6 +293,14 @@ public class GameController : MonoBehaviour
         }
     }
 
+    public void ResetLocations()
+    {
+        foreach (iLocation loc in m_LocationsList)
+        {
+            loc.ResetLocation();
+        }
+    }
+
     private void WeatherHazards()
     {
         if (m_Weather == eWeather.Snow)

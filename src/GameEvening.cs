@@ -14,10 +14,10 @@ public class GameEvening : GameState
 		UI.SetElementVisible(GameObject.Find("BackgroundNight").transform, true);
 		UI.SetElementVisible(GameObject.Find("BackgroundDay").transform, false);
 		
-		// Clear every player's day item and location before OnEvening, so the night choices start
-		// from empty.
-		ResetPlayersInTheEvening();
+		// Clear every player's day item and location after OnEvening has resolved the day with
+		// them, so the night choices start from empty.
 		GameController.Get().OnEvening();
+		ResetPlayersInTheEvening();
 		
 		game.UpdateDeadInitiatives();
 		game.UpdateUI();

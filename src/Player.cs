@@ -84,10 +84,12 @@ public class Player
 		bool hasAffliction = m_AfflictionsList.TryGetValue(affliction, out currAfflictionValue);
 		if (hasAffliction)
 		{
-			// Clamped at zero, but the key stays in the dictionary, so it still counts toward
-			// Count-based checks.
+			// A healed affliction leaves the list, so it no longer counts toward Count-based
+			// checks.
 			count = Mathf.Max(currAfflictionValue - count, 0);
 			m_AfflictionsList[affliction] = count;
+			if (count == 0)
+				m_AfflictionsList.Remove(affliction);
 		}
 	}
 
@@ -103,8 +105,7 @@ public class Player
 
     public bool TestIncapacitated()
     {
-        // True once every affliction type has an entry, even if some entries have been reduced to
-        // 0.
+        // True once every affliction type has an entry; healed ones have left the list.
         return m_AfflictionsList.Count == (int)eAfflictions.NrAfflictions;
     }
 
@@ -246,12 +247,12 @@ public class Player
 	public void TryToEat()
 	{
 		GameController gController = GameController.Get();
-		// The meal flag is set even when the camp has no food.
-		m_HasEaten = true;
 
 		int foodCount = gController.GetItemsCount(eItem.Food);
 		if (foodCount > 0)
 		{
+			// Only a meal eaten counts; with no food in the camp the survivor stays unfed.
+			m_HasEaten = true;
 			gController.RemoveItemsFromCamp(eItem.Food, 1);
 			RemoveAffliction(eAfflictions.Hunger, gController.m_FoodHealing);
 		}

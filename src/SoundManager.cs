@@ -211,10 +211,10 @@ public class SoundManager : MonoBehaviour
         }
         else    // s0 and s1 are both playing
         {
-            // With equal volumes both choices pick s1, so the same source is stopped and faded and
-            // the new clip ends up silenced.
+            // The quieter source takes the new clip and the other fades out; with equal volumes s1
+            // takes it.
             AudioSource sourceToStop = (s0.volume < s1.volume) ? s0 : s1;
-            AudioSource sourceToFade = (s0.volume > s1.volume) ? s0 : s1;
+            AudioSource sourceToFade = (sourceToStop == s0) ? s1 : s0;
 
             sourceToStop.Stop();
             sourceToStop.clip = clip;

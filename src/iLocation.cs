@@ -40,7 +40,7 @@ public class iLocation
     {
     }
 
-    protected virtual void ResetLocation()
+    public virtual void ResetLocation()
     {
     }
 

@@ -88,6 +88,7 @@ public class SceneTests
         Assert.Equal(0, game.GetPlayerItem(first));
         Scene.Type("i");
         Assert.Equal(1, game.GetPlayerItem(first));
+        Assert.False(Survivor(first).HasItem(eItem.Hatchet));
         Assert.Contains("items: hatchet free, rifle taken", Scene.Print());
 
         Scene.Type("e");

@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The scripts keep static instances (Game.instance, GameController.Get(), SoundManager.Get()).
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class GameTests
+{
+    [Fact]
+    public void NewGameShufflesTheTurnOrderAndStocksTheCamp()
+    {
+        Frames.Clear();
+        new GameObject("camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        new GameObject("story");
+        GameObject scene = new GameObject("Game");
+        Game game = scene.AddComponent<Game>();
+        GameController controller = scene.AddComponent<GameController>();
+
+        game.ResetPlayersOnGameStart();
+
+        Assert.Equal(new[] { 0, 1, 2, 3 }, game.m_initiative.OrderBy(p => p));
+        Assert.Equal(1, controller.GetItemsCount(eItem.Food));
+        Assert.Equal(1, controller.GetItemsCount(eItem.Wood));
+        Assert.Equal(1, controller.GetItemsCount(eItem.Medicine));
+        Assert.Equal(3, controller.GetItemsCount(eItem.RifleBullets));
+    }
+
+    [Fact]
+    public void TurnOrderIsAFairShuffle()
+    {
+        Game game = Scene.Build();
+        int[] firsts = new int[Game.PlayersCount];
+        TextWriter log = Console.Error;
+        Console.SetError(TextWriter.Null);
+        for (int i = 0; i < 4000; i++)
+        {
+            game.ResetPlayersOnGameStart();
+            firsts[game.m_initiative[0]]++;
+        }
+        Console.SetError(log);
+
+        Assert.All(firsts, count => Assert.InRange(count, 850, 1150));
+    }
+
+    [Fact]
+    public void DaysItemCountsWhenTheEveningResolvesTheDay()
+    {
+        Game game = Scene.Build();
+        Frames.Run();
+        Scene.Type("return");
+        Scene.Type("return");
+        foreach (string key in new[] { "left", "left", "left", "i" })
+            Scene.Type(key);
+        while (!Scene.Print().StartsWith("story: evening"))
+            Scene.Type("return");
+
+        Assert.Contains(GameController.Get().m_PlayersList[game.m_initiative[0]].GetPlayerName() + "-> woodcutting-> hatchet", Scene.Print());
+        Assert.Equal(-1, game.GetPlayerItem(game.m_initiative[0]));
+    }
+}
