@@ -48,14 +48,10 @@ public class GameTests
     [Fact]
     public void DaysItemCountsWhenTheEveningResolvesTheDay()
     {
-        Game game = Scene.Build();
-        Frames.Run();
-        Scene.Type("return");
-        Scene.Type("return");
+        Game game = SceneTests.FirstMorning();
         foreach (string key in new[] { "left", "left", "left", "i" })
             Scene.Type(key);
-        while (!Scene.Print().StartsWith("story: evening"))
-            Scene.Type("return");
+        SceneTests.PlanEveryone();
 
         Assert.Contains(GameController.Get().m_PlayersList[game.m_initiative[0]].GetPlayerName() + "-> woodcutting-> hatchet", Scene.Print());
         Assert.Equal(-1, game.GetPlayerItem(game.m_initiative[0]));

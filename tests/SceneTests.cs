@@ -8,7 +8,7 @@ using Xunit;
 /// </summary>
 public class SceneTests
 {
-    private static Game FirstMorning()
+    internal static Game FirstMorning()
     {
         Game game = Scene.Build();
         Frames.Run();
@@ -22,7 +22,7 @@ public class SceneTests
         return GameController.Get().m_PlayersList[player];
     }
 
-    private static void PlanEveryone()
+    internal static void PlanEveryone()
     {
         while (Scene.Print().Contains("stock: "))
             Scene.Type("return");

@@ -142,7 +142,7 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator()
         {
-            return m_children.ToList().GetEnumerator();
+            return m_children.GetEnumerator();
         }
     }
 
