@@ -7,24 +7,19 @@ using Xunit;
 /// </summary>
 public class LocationTests
 {
-    private static Player Survivor(int player)
-    {
-        return GameController.Get().m_PlayersList[player];
-    }
-
     [Fact]
     public void WoodcutterIsBittenWithoutARifleShotAndSparedByOne()
     {
         Scene.Build();
-        Survivor(0).SetLocation(eLocationType.ForestWood);
-        Survivor(1).SetLocation(eLocationType.ForestWood);
-        Survivor(1).AddItem(eItem.Rifle, 1);
+        SceneTests.Survivor(0).SetLocation(eLocationType.ForestWood);
+        SceneTests.Survivor(1).SetLocation(eLocationType.ForestWood);
+        SceneTests.Survivor(1).AddItem(eItem.Rifle, 1);
         GameController.Get().AddItemsToCamp(eItem.RifleBullets, 3);
 
         new ForestWood { m_BiteChance = 100, m_RifleDecreaseBiteChange = 100 }.UpdateLocation(eTimeOfDay.Day);
 
-        Assert.Equal(1, Survivor(0).HasAffliction(eAfflictions.Bitten));
-        Assert.Equal(0, Survivor(1).HasAffliction(eAfflictions.Bitten));
+        Assert.Equal(1, SceneTests.Survivor(0).HasAffliction(eAfflictions.Bitten));
+        Assert.Equal(0, SceneTests.Survivor(1).HasAffliction(eAfflictions.Bitten));
         Assert.Equal(0, GameController.Get().GetItemsCount(eItem.RifleBullets));
     }
 
@@ -32,7 +27,7 @@ public class LocationTests
     public void BarricadeCostsItsWoodCostAndFallsWithANewGame()
     {
         Game game = Scene.Build();
-        Survivor(2).SetLocation(eLocationType.Barricade);
+        SceneTests.Survivor(2).SetLocation(eLocationType.Barricade);
         GameController.Get().AddItemsToCamp(eItem.Wood, 3);
         Barricade barricade = new Barricade { m_WoodCost = 3 };
         barricade.UpdateLocation(eTimeOfDay.Day);
@@ -52,11 +47,11 @@ public class LocationTests
         Scene.Build();
         GameController.Get().m_CampFireHealing = 1;
         GameController.Get().m_FrostbiteChance = 0;
-        Survivor(0).SetAfflictionValue(eAfflictions.Frostbites, 3);
+        SceneTests.Survivor(0).SetAfflictionValue(eAfflictions.Frostbites, 3);
 
         new Camp().UpdateLocation(eTimeOfDay.Day);
 
-        Assert.Equal(2, Survivor(0).HasAffliction(eAfflictions.Frostbites));
+        Assert.Equal(2, SceneTests.Survivor(0).HasAffliction(eAfflictions.Frostbites));
     }
 
     [Fact]
@@ -64,14 +59,14 @@ public class LocationTests
     {
         Scene.Build();
         GameController.Get().m_CampFire = false;
-        Survivor(0).SetDead(true);
+        SceneTests.Survivor(0).SetDead(true);
         for (int i = 1; i < Game.PlayersCount; i++)
-            Survivor(i).SetNightAction(ePlayerNightActions.Hide);
+            SceneTests.Survivor(i).SetNightAction(ePlayerNightActions.Hide);
 
         new Camp { m_WolfpackChance = 0, m_NoAttackChance = 0 }.ResolveHazardsNight();
 
         Assert.Equal(eNightEvent.Bear, GameController.Get().m_NightEvent);
-        Assert.Equal(0, Survivor(0).HasAffliction(eAfflictions.Bitten));
-        Assert.True(string.IsNullOrEmpty(Survivor(0).m_ActivityReport));
+        Assert.Equal(0, SceneTests.Survivor(0).HasAffliction(eAfflictions.Bitten));
+        Assert.True(string.IsNullOrEmpty(SceneTests.Survivor(0).m_ActivityReport));
     }
 }

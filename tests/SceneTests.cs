@@ -17,7 +17,7 @@ public class SceneTests
         return game;
     }
 
-    private static Player Survivor(int player)
+    internal static Player Survivor(int player)
     {
         return GameController.Get().m_PlayersList[player];
     }

@@ -46,8 +46,9 @@ namespace UnityEngine
         /// </summary>
         public static void Press(string key)
         {
-            s_held.Add(Code(key));
-            s_down.Add(Code(key));
+            KeyCode code = Code(key);
+            s_held.Add(code);
+            s_down.Add(code);
         }
 
         public static void Release(string key)
