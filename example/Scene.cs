@@ -39,8 +39,6 @@ public static class Scene
         foreach (string name in new[] { "BackgroundDay", "BackgroundNight", "BackgroundFireOpen", "BackgroundFireClose",
             "BackgroundBarricadeConstructed", "BackgroundBarricadeBroken", "global_item1", "global_item2" })
             Make(name).AddComponent<MeshRenderer>();
-        // A new camp has no barricade.
-        Renderer("BackgroundBarricadeConstructed").enabled = false;
         for (int i = 1; i <= 4; i++)
         {
             Make("global_resource" + i).AddComponent<MeshRenderer>();
@@ -92,10 +90,13 @@ public static class Scene
     }
 
     /// <summary>
-    /// The key goes down in one frame; f1 stays held until the next key.
+    /// The key goes down in one frame; f1 stays held until the next key. The menu sound printed
+    /// after it is the one that this key played.
     /// </summary>
     public static void Type(string key, int frames = FramesPerKey)
     {
+        foreach (AudioSource source in Sources())
+            source.oneShotClip = null;
         Frames.Release("f1");
         Frames.Press(key);
         Frames.Run();
@@ -144,9 +145,14 @@ public static class Scene
                 Renderer("BackgroundBarricadeConstructed").enabled ? "barricade up" : "barricade broken",
                 s_objects["DynamicSnow"].GetComponent<ParticleSystem>().isPlaying ? "snow falling" : "no snow"));
         }
-        screen.Append("sound: " + string.Join(", ", s_objects["Game"].GetComponent<SoundManager>().GetComponents<AudioSource>()
-            .Where(s => s.isPlaying).Select(s => s.clip.name + " " + s.volume.ToString("0.00"))));
+        screen.Append("sound: " + string.Join(", ", Sources().Where(s => s.isPlaying).Select(s => s.clip.name + " " + s.volume.ToString("0.00"))
+            .Concat(Sources().Where(s => s.oneShotClip).Select(s => "menu " + s.oneShotClip.name))));
         return screen.ToString();
+    }
+
+    private static AudioSource[] Sources()
+    {
+        return s_objects["Game"].GetComponent<SoundManager>().GetComponents<AudioSource>();
     }
 
     private static GameObject Make(string name, GameObject parent = null)

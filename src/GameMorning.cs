@@ -18,10 +18,10 @@ public class GameMorning : GameState
 
 		// Clear the night choices before UpdateUI so the heads return to the order slots.
 		ResetPlayersInTheMorning();
+		// The fire burns its wood before UpdateUI, so the stock shown is the day's.
+		GameController.Get().OnMorning();
 		game.UpdateUI();			
 		PlaySunriseJingle();
-		
-		GameController.Get().OnMorning();
 
 		GoToPrepareForTheDay();
 	}

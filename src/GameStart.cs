@@ -18,6 +18,10 @@ public class GameStart : GameState
 		UI.SetElementVisible(GameObject.Find("BackgroundFireOpen").transform, waring);
 		UI.SetElementVisible(GameObject.Find("BackgroundFireClose").transform, !waring);
 
+		bool barricadeConstructed = GameController.Get().IsBarricadeUp();
+		UI.SetElementVisible(GameObject.Find("BackgroundBarricadeConstructed").transform, barricadeConstructed);
+		UI.SetElementVisible(GameObject.Find("BackgroundBarricadeBroken").transform, !barricadeConstructed);
+
 		
 		SoundManager.Get().PlayJingle(eMusic.MainThemeG);
 		ShowStory("intro", string.Empty);

@@ -58,7 +58,7 @@ public class SceneTests
     public void MorningFireBurnsOneWoodOrEverySurvivorFreezes()
     {
         FirstMorning();
-        Assert.Equal(0, GameController.Get().GetItemsCount(eItem.Wood));
+        Assert.Contains("wood 0", Scene.Print());
         Assert.True(GameController.Get().m_CampFire);
         Assert.All(GameController.Get().m_PlayersList, p => Assert.Equal(0, p.HasAffliction(eAfflictions.Frostbites)));
 
@@ -152,11 +152,14 @@ public class SceneTests
     public void EndingShowsDiedOrRescuedWithTheDaysAndReturnStartsAgain()
     {
         Game game = FirstMorning();
+        Scene.Type("left");
+        GameController.Get().AddItemsToCamp(eItem.Wood, 10);
         PlanEveryone();
         Scene.Type("return");
         game.m_minSurviveDays = 0;
         game.m_maxSurviveDays = 1;
         PlanEveryone();
+        Assert.True(GameController.Get().IsBarricadeUp());
         Scene.Type("return");
         Assert.StartsWith("story: rescued\nrescued after 1 days", Scene.Print());
 
@@ -164,7 +167,9 @@ public class SceneTests
         Assert.StartsWith("story: intro", Scene.Print());
         Assert.Equal(0, game.m_surviveDays);
 
-        game = FirstMorning();
+        Scene.Type("return");
+        Scene.Type("return");
+        Assert.Contains("barricade broken", Scene.Print());
         PlanEveryone();
         Scene.Type("return");
         foreach (Player player in GameController.Get().m_PlayersList)

@@ -168,6 +168,11 @@ namespace UnityEngine
         public bool loop;
         public float volume = 1;
 
+        /// <summary>
+        /// The stand-in's own, no Unity API: the clip of the last one-shot, until it is set to null.
+        /// </summary>
+        public AudioClip oneShotClip;
+
         public bool isPlaying { get; private set; }
 
         public void Play()
@@ -182,6 +187,7 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip)
         {
+            oneShotClip = clip;
         }
     }
 
