@@ -255,7 +255,7 @@ public class Camp : iLocation
                 int rifleChance = 150;
 
                 //one attack per remaining wolf
-                for (int j = 0; j < wolvesCount; j++)
+                for (int j = wolvesCount; j > 0; j--)
                 {
                     int chance = baseChance;
 
@@ -287,9 +287,8 @@ public class Camp : iLocation
                         PL.m_ActivityReport += "-> kills wolf";
 
                         result++;
-                        // Shrinks the loop bound, so a player stops swinging once the wolves they
-                        // face are gone. Later players start from the reduced count passed in, not
-                        // this one.
+                        // Later players face the wolves left; this player still swings once per
+                        // wolf faced at the start of the turn.
                         wolvesCount--;
                     }
 

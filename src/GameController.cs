@@ -241,7 +241,7 @@ public class GameController : MonoBehaviour
             }
             else if (m_Weather == eWeather.Snow)
             {
-                System.Random RandomDevice = new System.Random();
+                System.Random RandomDevice = RandomGenerator;
 
                 int random = RandomDevice.Next(0, 3);
 

@@ -68,7 +68,7 @@ public class Player
 	{
 		if (m_AfflictionsList.Count == 3)
 		{
-			m_IsDead = true;
+			SetDead(true);
 		}
 		m_AfflictionsList[affliction] = 1;
 	}
@@ -273,8 +273,6 @@ public class Player
     public bool FireRifle()
     {
         bool hasRifle = HasItem(eItem.Rifle);
-        // A player holding bullets but no rifle still counts as armed here.
-        hasRifle |= HasItem(eItem.RifleBullets);
 
         if(hasRifle)
         {

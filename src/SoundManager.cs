@@ -165,9 +165,10 @@ public class SoundManager : MonoBehaviour
 
         float fadeTime = 1.6f;
 
-        // With nothing playing the clip starts at its source's current volume, without a fade.
+        // With nothing playing the clip starts at full volume, without a fade.
         if (!s0.isPlaying && !s1.isPlaying)
         {
+            s0.volume = 1;
             s0.loop = false;
             s0.clip = clip;
             s0.Play();

@@ -45,13 +45,13 @@ public class Utils : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Includes inactive children, because enabledOnly is never used, and excludes the root itself.
+	/// Includes inactive children only when enabledOnly is false, and excludes the root itself.
 	/// </summary>
 	public static List<Transform> 	GetAllChildrenList(Transform _transform, string _tag = "", string _name = "", bool enabledOnly = true)
 	{
 		List<Transform> list = new List<Transform>();
 		
-		Transform[] all = _transform.gameObject.GetComponentsInChildren<Transform>();
+		Transform[] all = _transform.gameObject.GetComponentsInChildren<Transform>(!enabledOnly);
 		
 		if(all != null)
 		{
@@ -76,7 +76,7 @@ public class Utils : MonoBehaviour
 	
 	public static void MoveToLayer(Transform _transform, int _layer)
 	{
-		List<Transform> all = GetAllChildrenList(_transform);
+		List<Transform> all = GetAllChildrenList(_transform, "", "", false);
 		all.Add (_transform);
 
 		foreach (Transform child in all)

@@ -28,4 +28,33 @@ public class PlayerTests
         player.AddAffliction(eAfflictions.Bitten);
         Assert.False(player.IsDead());
     }
+
+    [Fact]
+    public void SurvivorDeadOfAFourthAfflictionCutsNoMoreWood()
+    {
+        Scene.Build();
+        Player lumberjack = GameController.Get().m_PlayersList[2];
+        lumberjack.SetLocation(eLocationType.ForestWood);
+        lumberjack.AddAffliction(eAfflictions.Bitten);
+        lumberjack.AddAffliction(eAfflictions.Frostbites);
+        lumberjack.AddAffliction(eAfflictions.Hunger);
+        lumberjack.AddAffliction(eAfflictions.Hunger);
+
+        new ForestWood().UpdateLocation(eTimeOfDay.Day);
+
+        Assert.True(lumberjack.IsDead());
+        Assert.Equal(0, GameController.Get().GetItemsCount(eItem.Wood));
+    }
+
+    [Fact]
+    public void BulletsWithoutARifleFireNoShot()
+    {
+        Scene.Build();
+        Player player = GameController.Get().m_PlayersList[0];
+        player.AddItem(eItem.RifleBullets, 1);
+        GameController.Get().AddItemsToCamp(eItem.RifleBullets, 3);
+
+        Assert.False(player.FireRifle());
+        Assert.Equal(3, GameController.Get().GetItemsCount(eItem.RifleBullets));
+    }
 }

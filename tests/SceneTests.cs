@@ -210,7 +210,8 @@ public class SceneTests
         Assert.Single(Utils.GetChildrenList(head, "", "ITEM1"));
         Assert.Equal("condition2", Utils.GetChildrenList(head, "Icon").Single().gameObject.name);
         Assert.Empty(Utils.GetChildrenList(camp, "", "item1"));
-        Assert.Single(Utils.GetAllChildrenList(camp, "Icon"));
+        Assert.Empty(Utils.GetAllChildrenList(camp, "Icon"));
+        Assert.Single(Utils.GetAllChildrenList(camp, "Icon", "", false));
 
         Utils.MoveToLayer(camp, 8);
         Assert.Equal(8, camp.gameObject.layer);

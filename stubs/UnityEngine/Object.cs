@@ -69,13 +69,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// This object and all below it, inactive ones included.
+        /// This object and all below it; as in Unity, inactive ones only when includeInactive.
         /// </summary>
-        public T[] GetComponentsInChildren<T>()
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
-            List<T> list = m_components.OfType<T>().ToList();
+            List<T> list = includeInactive || activeInHierarchy ? m_components.OfType<T>().ToList() : new List<T>();
             foreach (Transform child in transform)
-                list.AddRange(child.gameObject.GetComponentsInChildren<T>());
+                list.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
             return list.ToArray();
         }
 
