@@ -53,7 +53,7 @@ public class GameTests
             Scene.Type(key);
         SceneTests.PlanEveryone();
 
-        Assert.Contains(GameController.Get().m_PlayersList[game.m_initiative[0]].GetPlayerName() + "-> woodcutting-> hatchet", Scene.Print());
+        Assert.Contains(SceneTests.Survivor(game.m_initiative[0]).GetPlayerName() + "-> woodcutting-> hatchet", Scene.Print());
         Assert.Equal(-1, game.GetPlayerItem(game.m_initiative[0]));
     }
 }

@@ -6,7 +6,7 @@ public class PlayerTests
     public void EatingFromAnEmptyCampLeavesTheSurvivorHungry()
     {
         Scene.Build();
-        Player player = GameController.Get().m_PlayersList[0];
+        Player player = SceneTests.Survivor(0);
 
         player.CheckHunger();
         player.TryToEat();
@@ -33,7 +33,7 @@ public class PlayerTests
     public void SurvivorDeadOfAFourthAfflictionCutsNoMoreWood()
     {
         Scene.Build();
-        Player lumberjack = GameController.Get().m_PlayersList[2];
+        Player lumberjack = SceneTests.Survivor(2);
         lumberjack.SetLocation(eLocationType.ForestWood);
         lumberjack.AddAffliction(eAfflictions.Bitten);
         lumberjack.AddAffliction(eAfflictions.Frostbites);
@@ -50,7 +50,7 @@ public class PlayerTests
     public void BulletsWithoutARifleFireNoShot()
     {
         Scene.Build();
-        Player player = GameController.Get().m_PlayersList[0];
+        Player player = SceneTests.Survivor(0);
         player.AddItem(eItem.RifleBullets, 1);
         GameController.Get().AddItemsToCamp(eItem.RifleBullets, 3);
 
