@@ -241,9 +241,7 @@ public class GameController : MonoBehaviour
             }
             else if (m_Weather == eWeather.Snow)
             {
-                System.Random RandomDevice = RandomGenerator;
-
-                int random = RandomDevice.Next(0, 3);
+                int random = RandomGenerator.Next(0, 3);
 
                 if (random == 0)
                 {
