@@ -57,11 +57,9 @@ public class Plane : iLocation
         GameController gControll = GameController.Get();
 
         // Random.Next excludes its upper bound, hence the +1; with min 0 and max 3 a roll is 0 to
-        // 3. The result is filed under the camp's food in AddItemsToCamp and the report.
-        int FinalMedicineResult = m_RandomGenerator.Next(m_MinFoodResult, m_MaxFoodResult + 1);
-        // This total goes to the camp as medicine, so the medicine range drives the camp's
-        // medicine count.
-        int FinalFoodResult = m_RandomGenerator.Next(m_MinMedicineResult, m_MaxMedicineResult + 1);
+        // 3.
+        int FinalFoodResult = m_RandomGenerator.Next(m_MinFoodResult, m_MaxFoodResult + 1);
+        int FinalMedicineResult = m_RandomGenerator.Next(m_MinMedicineResult, m_MaxMedicineResult + 1);
         int FinalBulletsResult = m_RandomGenerator.Next(m_MinBulletsResult, m_MaxBulletsResult + 1);
         int numPlayersAssigned = 0;
 
@@ -80,8 +78,8 @@ public class Plane : iLocation
             // gets the base roll alone.
             if (numPlayersAssigned > 0)
             {
-                FinalMedicineResult += m_RandomGenerator.Next(m_MinExtraCharModifier, m_MaxExtraCharModifier + 1);
                 FinalFoodResult += m_RandomGenerator.Next(m_MinExtraCharModifier, m_MaxExtraCharModifier + 1);
+                FinalMedicineResult += m_RandomGenerator.Next(m_MinExtraCharModifier, m_MaxExtraCharModifier + 1);
                 FinalBulletsResult += m_RandomGenerator.Next(m_MinExtraCharModifier, m_MaxExtraCharModifier + 1);
             }
 
@@ -92,8 +90,8 @@ public class Plane : iLocation
             // four bonus rolls to each resource.
             if (hasHatchet)
             {
-                FinalMedicineResult += m_RandomGenerator.Next(m_MinHatchetModifier, m_MaxHatchetModifier + 1);
                 FinalFoodResult += m_RandomGenerator.Next(m_MinHatchetModifier, m_MaxHatchetModifier + 1);
+                FinalMedicineResult += m_RandomGenerator.Next(m_MinHatchetModifier, m_MaxHatchetModifier + 1);
                 FinalBulletsResult += m_RandomGenerator.Next(m_MinHatchetModifier, m_MaxHatchetModifier + 1);
                 player.m_ActivityReport += "-> Hatchet";
             }
@@ -102,8 +100,8 @@ public class Plane : iLocation
             ePlayerClass playerClass = player.GetPlayerClass();
             if (playerClass == ePlayerClass.Scavenger)
             {
-                FinalMedicineResult += m_RandomGenerator.Next(m_MinScavengerModifier, m_MaxScavengerModifier + 1);
                 FinalFoodResult += m_RandomGenerator.Next(m_MinScavengerModifier, m_MaxScavengerModifier + 1);
+                FinalMedicineResult += m_RandomGenerator.Next(m_MinScavengerModifier, m_MaxScavengerModifier + 1);
                 FinalBulletsResult += m_RandomGenerator.Next(m_MinScavengerModifier, m_MaxScavengerModifier + 1);
             }
 
@@ -112,12 +110,12 @@ public class Plane : iLocation
         // Nothing is added to the camp or reported when no player chose this location.
         if (numPlayersAssigned != 0)
         { 
-            gControll.AddItemsToCamp(eItem.Food, FinalMedicineResult);
-            gControll.AddItemsToCamp(eItem.Medicine, FinalFoodResult);
+            gControll.AddItemsToCamp(eItem.Food, FinalFoodResult);
+            gControll.AddItemsToCamp(eItem.Medicine, FinalMedicineResult);
             gControll.AddItemsToCamp(eItem.RifleBullets, FinalBulletsResult);
 
-            AddActivityReportToPlayers("-> " + FinalMedicineResult.ToString() + " food");
-            AddActivityReportToPlayers("-> " + FinalFoodResult.ToString() + " medicine");
+            AddActivityReportToPlayers("-> " + FinalFoodResult.ToString() + " food");
+            AddActivityReportToPlayers("-> " + FinalMedicineResult.ToString() + " medicine");
             AddActivityReportToPlayers("-> " + FinalBulletsResult.ToString() + " bullets");
         }
     }
