@@ -371,14 +371,14 @@ public class Camp : iLocation
     }
 
     /// <summary>
-    /// Each remaining wolf attacks every living player who is not hiding. The return value counts
-    /// players killed, not wolves.
+    /// Each remaining wolf attacks every living player who is not hiding. Returns the number of
+    /// players killed.
     /// </summary>
     private int WolfpackTurn_Wolves(int wolvesCount)
     {
         GameController GC = GameController.Get();
 
-        int wolvesKilled = 0;
+        int playersKilled = 0;
 
         //attack
         for (int i = 0; i < wolvesCount; i++)
@@ -424,7 +424,7 @@ public class Camp : iLocation
 
                         PL.m_ActivityReport += "-> killed by wolves";
 
-                        wolvesKilled++;
+                        playersKilled++;
                     }
                     else
                     {
@@ -436,7 +436,7 @@ public class Camp : iLocation
             }
         }
 
-        return wolvesKilled;
+        return playersKilled;
     }
 
     private void WolfpackAttack()
