@@ -42,7 +42,7 @@ public class GameController : MonoBehaviour
     protected List<iLocation> m_LocationsList = new List<iLocation>();
 
     [Range(0, 10000)]
-    public int[] m_CampLoot = new int[6];
+    public int[] m_CampLoot = new int[(int)eItem.NrItems];
 
     protected static GameController m_GameController;
 

@@ -30,7 +30,7 @@ public enum eAfflictions
     Hunger,
 
     /// <summary>
-    /// NrAfflictions must stay last; Player.TestIncapacitated compares against it.
+    /// NrAfflictions must stay last; Player.AddAffliction and TestIncapacitated compare against it.
     /// </summary>
     NrAfflictions,
 }

@@ -66,7 +66,7 @@ public class Player
 	/// </summary>
 	public void AddAffliction(eAfflictions affliction)
 	{
-		if (m_AfflictionsList.Count == 3)
+		if (m_AfflictionsList.Count == (int)eAfflictions.NrAfflictions)
 		{
 			SetDead(true);
 		}

@@ -52,9 +52,9 @@ public class SoundManager : MonoBehaviour
     protected AudioSource m_SourceFire;
 
 
-    public AudioClip[] m_AudioClipsMenu = new AudioClip[4];
-    public AudioClip[] m_AudioClipsWeather = new AudioClip[4];
-    public AudioClip[] m_AudioClipMusic = new AudioClip[14];
+    public AudioClip[] m_AudioClipsMenu = new AudioClip[(int)eMenuSounds.Count];
+    public AudioClip[] m_AudioClipsWeather = new AudioClip[(int)eWeatherSounds.Count];
+    public AudioClip[] m_AudioClipMusic = new AudioClip[(int)eMusic.Count];
     public AudioClip m_AudioClipFire = new AudioClip();
 
     protected AudioSource[] m_SourceJingle = new AudioSource[2];
