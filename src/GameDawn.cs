@@ -69,7 +69,7 @@ public class GameDawn : GameState
                     // Rescue chance grows linearly after the minimum. With min 8 and max 20, day
                     // 11 gives 3/12 = 0.25, and from day 20 on it is at least 1. This requires max
                     // > min.
-                    float probability = (float)(game.m_surviveDays - game.m_minSurviveDays) / (float)(game.m_maxSurviveDays - game.m_minSurviveDays);
+                    float probability = (float)(game.m_surviveDays - game.m_minSurviveDays) / (game.m_maxSurviveDays - game.m_minSurviveDays);
                     success = UnityEngine.Random.value <= probability;
 				}
 				// Failure takes priority only in the message. GameEnd checks HasFailed again to
@@ -90,6 +90,6 @@ public class GameDawn : GameState
 				// jingles.
 				int music = rnd.Next (0, 3);
 				
-				SoundManager.Get().PlayJingle((eMusic)(eMusic.SunsetJingle1 + music));
+				SoundManager.Get().PlayJingle(eMusic.SunsetJingle1 + music);
 		}
 }

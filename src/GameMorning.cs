@@ -37,7 +37,7 @@ public class GameMorning : GameState
 		// Picks one of 5 consecutive sunrise jingles. The upper bound is exclusive.
 		int music = rnd.Next (0, 5);
 		
-		SoundManager.Get().PlayJingle((eMusic)(eMusic.SunriseJingle1 + music));
+		SoundManager.Get().PlayJingle(eMusic.SunriseJingle1 + music);
 	}
 	
 	private void ResetPlayersInTheMorning()
