@@ -23,9 +23,9 @@ public class GameEvening : GameState
 		game.UpdateUI();
 		
 		// Read the campfire state after OnEvening has resolved the day.
-		bool waring = GameController.Get().m_CampFire;
-		UI.SetElementVisible(GameObject.Find("BackgroundFireOpen").transform, waring);
-		UI.SetElementVisible(GameObject.Find("BackgroundFireClose").transform, !waring);
+		bool fireLit = GameController.Get().m_CampFire;
+		UI.SetElementVisible(GameObject.Find("BackgroundFireOpen").transform, fireLit);
+		UI.SetElementVisible(GameObject.Find("BackgroundFireClose").transform, !fireLit);
 
 		string report = GameController.Get().GetPlayersActivityReport();        
         

@@ -14,9 +14,9 @@ public class GameStart : GameState
 		game.ResetOnStart();
 		game.ResetPlayersOnGameStart();
         
-		bool waring = GameController.Get().m_CampFire;
-		UI.SetElementVisible(GameObject.Find("BackgroundFireOpen").transform, waring);
-		UI.SetElementVisible(GameObject.Find("BackgroundFireClose").transform, !waring);
+		bool fireLit = GameController.Get().m_CampFire;
+		UI.SetElementVisible(GameObject.Find("BackgroundFireOpen").transform, fireLit);
+		UI.SetElementVisible(GameObject.Find("BackgroundFireClose").transform, !fireLit);
 
 		bool barricadeConstructed = GameController.Get().IsBarricadeUp();
 		UI.SetElementVisible(GameObject.Find("BackgroundBarricadeConstructed").transform, barricadeConstructed);
