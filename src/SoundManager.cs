@@ -214,23 +214,23 @@ public class SoundManager : MonoBehaviour
         {
             // The quieter source takes the new clip and the other fades out; with equal volumes s1
             // takes it.
-            AudioSource sourceToStop = (s0.volume < s1.volume) ? s0 : s1;
-            AudioSource sourceToFade = (sourceToStop == s0) ? s1 : s0;
+            AudioSource sourceToFadeIn = (s0.volume < s1.volume) ? s0 : s1;
+            AudioSource sourceToFadeOut = (sourceToFadeIn == s0) ? s1 : s0;
 
-            sourceToStop.Stop();
-            sourceToStop.clip = clip;
-            sourceToStop.volume = 0;
-            sourceToStop.Play();
+            sourceToFadeIn.Stop();
+            sourceToFadeIn.clip = clip;
+            sourceToFadeIn.volume = 0;
+            sourceToFadeIn.Play();
 
-            while (sourceToStop.volume < 0.9f)
+            while (sourceToFadeIn.volume < 0.9f)
             {
-                sourceToFade.volume = Mathf.Lerp(sourceToFade.volume, 0, fadeTime * Time.deltaTime);
-                sourceToStop.volume = Mathf.Lerp(sourceToStop.volume, 1, fadeTime * Time.deltaTime);
+                sourceToFadeOut.volume = Mathf.Lerp(sourceToFadeOut.volume, 0, fadeTime * Time.deltaTime);
+                sourceToFadeIn.volume = Mathf.Lerp(sourceToFadeIn.volume, 1, fadeTime * Time.deltaTime);
                 yield return null;
             }
 
-            sourceToStop.volume = 1;
-            sourceToFade.Stop();
+            sourceToFadeIn.volume = 1;
+            sourceToFadeOut.Stop();
         }
     }
 }
