@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 // The scripts keep static instances (Game.instance, GameController.Get(), SoundManager.Get()).
@@ -12,12 +11,8 @@ public class GameTests
     [Fact]
     public void NewGameShufflesTheTurnOrderAndStocksTheCamp()
     {
-        Frames.Clear();
-        new GameObject("camera") { tag = "MainCamera" }.AddComponent<Camera>();
-        new GameObject("story");
-        GameObject scene = new GameObject("Game");
-        Game game = scene.AddComponent<Game>();
-        GameController controller = scene.AddComponent<GameController>();
+        Game game = Scene.Build();
+        GameController controller = GameController.Get();
 
         game.ResetPlayersOnGameStart();
 

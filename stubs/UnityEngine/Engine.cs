@@ -22,7 +22,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static int RoundToInt(float f) => (int)Math.Round(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
         public static int Max(int a, int b) => Math.Max(a, b);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0f, 1f);
